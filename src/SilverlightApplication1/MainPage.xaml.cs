@@ -50,7 +50,7 @@ namespace SilverlightApplication1
                 }
                 MeasureAndArrangeInDefaultSize(secondDocument);
 
-                // copy the ccontent of the second document
+                // copy the content of the second document
                 secondDocument.Selection.SelectAll();
                 DocumentFragment contentFragment = secondDocument.Selection.CopySelectedDocumentElements();
 

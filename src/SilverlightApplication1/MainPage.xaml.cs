@@ -21,8 +21,7 @@ namespace SilverlightApplication1
         {
             AssemblyName aName = new AssemblyName(this.GetType().Assembly.FullName);
             string uriString = "/" + aName.Name + ";component/" + resource;
-            Uri uri = new Uri(uriString, UriKind.Relative);
-            return uri;
+            return new Uri(uriString, UriKind.Relative);
         }
 
         private void MeasureAndArrangeInDefaultSize(RadDocument document)
